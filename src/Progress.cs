@@ -23,6 +23,7 @@ namespace CalreNex
         Microsoft.Office.Interop.MSProject.Project thisProject;
         COL4 oCOL;
         Microsoft.Office.Interop.MSProject.Application oApp;
+        ThisAddIn oAddIn;
         /// <summary>
         /// Chooses the path taken in Progress_Shown: import when true, otherwise synchronization.
         /// </summary>

@@ -49,6 +49,11 @@ namespace CalreNex
         bool IsImport = false;
         bool _BaselineUpToDate = false;
         object missing = Type.Missing;
+        Office.CommandBarPopup COLMenu = null;
+        List<DeletedItem> _DeletedItems = new List<DeletedItem>();
+        List<int> _NewTasks = new List<int>();
+        List<int> _NewResources = new List<int>();
+        List<int> _LastSelTask = new List<int>();
         #endregion
         #region ##### MS Project Events #####
         private void Application_ProjectBeforeSave(Project pj, bool SaveAsUi, ref bool Cancel)
@@ -641,6 +646,109 @@ namespace CalreNex
         #endregion
 
         #region ##### Startup Procedures #####
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            oCOL.Init(); // stored login and options
+
+            Office.CommandBar menubar = Application.CommandBars.ActiveMenuBar;
+            COLMenu = (Office.CommandBarPopup)menubar.Controls.Add(Office.MsoControlType.msoControlPopup, missing, missing, missing, true);
+            COLMenu.Caption = "&Connections Online";
+            COLMenu.Tag = "COLMenu";
+            loginbutton = AddMenuButton("Login", "DoLogin", "Log in to Connections Online", false);
+            loginbutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(LoginButtonClick);
+            syncbutton = AddMenuButton("Synchronize Now", "DoSync", "Synchronize this project with Connections Online", true);
+            syncbutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(SyncButtonClick2);
+            newbutton = AddMenuButton("New Project from Connections Online", "DoNew", "Create a new project from a Connections Online project", false);
+            newbutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(NewSyncButtonClick2);
+            resourcebutton = AddMenuButton("Import Resources", "DoResources", "Import Connections Online individuals as resources", false);
+            resourcebutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(ResourceButtonClick);
+            disconnectbutton = AddMenuButton("Disconnect", "DoDisconnect", "Stop synchronizing this project with Connections Online", false);
+            disconnectbutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(DisconnectButtonClick);
+            viewbutton = AddMenuButton("Set View", "DoView", "Show the Gantt Chart with the columns Connections Online uses", true);
+            viewbutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(viewbutton_Click);
+            copybutton = AddMenuButton("Copy Baseline", "DoBaseline", "Copy the scheduled dates and work into the Baseline", false);
+            copybutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(copybutton_Click);
+            optionsbutton = AddMenuButton("Options", "DoOptions", "Connections Online options", true);
+            optionsbutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(optionsbutton_Click);
+            AboutButton = AddMenuButton("About", "DoAbout", "About this add-in", false);
+            AboutButton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(AboutButton_Click);
+            AddValidateButton();
+            validatebutton.Click += new Office._CommandBarButtonEvents_ClickEventHandler(ValidateButtonClick);
+
+            Application.ProjectBeforeSave += new _EProjectApp2_ProjectBeforeSaveEventHandler(Application_ProjectBeforeSave);
+            Application.ProjectBeforeClose += new _EProjectApp2_ProjectBeforeCloseEventHandler(Application_ProjectBeforeClose);
+            Application.ProjectTaskNew += new _EProjectApp2_ProjectTaskNewEventHandler(Application_ProjectTaskNew);
+            Application.ProjectResourceNew += new _EProjectApp2_ProjectResourceNewEventHandler(Application_ProjectResourceNew);
+            Application.ProjectAssignmentNew += new _EProjectApp2_ProjectAssignmentNewEventHandler(Application_ProjectAssignmentNew);
+            Application.ProjectBeforeTaskChange2 += new _EProjectApp2_ProjectBeforeTaskChange2EventHandler(Application_ProjectBeforeTaskChange2);
+            Application.ProjectBeforeResourceChange2 += new _EProjectApp2_ProjectBeforeResourceChange2EventHandler(Application_ProjectBeforeResourceChange2);
+            Application.ProjectBeforeAssignmentChange2 += new _EProjectApp2_ProjectBeforeAssignmentChange2EventHandler(Application_ProjectBeforeAssignmentChange2);
+            Application.ProjectBeforeTaskDelete2 += new _EProjectApp2_ProjectBeforeTaskDelete2EventHandler(Application_ProjectBeforeTaskDelete2);
+            Application.ProjectBeforeResourceDelete2 += new _EProjectApp2_ProjectBeforeResourceDelete2EventHandler(Application_ProjectBeforeResourceDelete2);
+            Application.ProjectBeforeAssignmentDelete2 += new _EProjectApp2_ProjectBeforeAssignmentDelete2EventHandler(Application_ProjectBeforeAssignmentDelete2);
+            Application.WindowSelectionChange += new _EProjectApp2_WindowSelectionChangeEventHandler(Application_WindowSelectionChange);
+            Application.WindowViewChange += new _EProjectApp2_WindowViewChangeEventHandler(Application_WindowViewChange);
+            Common.GarbageCollection();
+        }
+        private Office.CommandBarButton AddMenuButton(string caption, string tag, string tooltip, bool beginGroup)
+        {
+            Office.CommandBarButton button = (Office.CommandBarButton)COLMenu.Controls.Add(Office.MsoControlType.msoControlButton, missing,
+                missing, missing, missing);
+            button.Style = Office.MsoButtonStyle.msoButtonCaption;
+            button.Caption = caption;
+            button.Tag = tag;
+            button.BeginGroup = beginGroup;
+            button.TooltipText = tooltip;
+            return button;
+        }
+        private void ValidateButtonClick(Office.CommandBarButton Ctrl, ref bool CancelDefault)
+        {
+            CancelDefault = true;
+            Project project = Application.ActiveProject;
+            if (project == null)
+            {
+                MessageBox.Show("Please open a project before using this option.", "No Project", MessageBoxButtons.OK);
+                return;
+            }
+            if (!IsLinkedToCOL())
+            {
+                MessageBox.Show("This project is not linked to Connections Online.  Use Synchronize Now to link it.", "Validate", MessageBoxButtons.OK);
+                return;
+            }
+            if (!oCOL.IsInit) oCOL.Init();
+
+            Cursor.Current = Cursors.WaitCursor;
+            pProject[] p;
+            pTask[] t;
+            pTaskIndividual[] ind;
+            if (!oCOL.GetImportProject(new Guid(project.ProjectSummaryTask.Text11), out p, out t, out ind))
+            {
+                Cursor.Current = Cursors.Default;
+                MessageBox.Show("Could not validate the project against Connections Online.  " + oCOL.Error, "Validate", MessageBoxButtons.OK);
+                return;
+            }
+            List<string> taskIds = t.Select(x => x.Id.ToString().ToLower()).ToList();
+            List<string> peopleIds = oCOL.ReadIndividuals(oCOL.SiteID.ToString(), null).Select(x => x.Id.ToString().ToLower()).ToList();
+            List<string> unknown = new List<string>();
+            foreach (Task task in project.Tasks)
+            {
+                if (task == null) { continue; }
+                if (Common.CheckGuid(task.Text20) && !taskIds.Contains(task.Text20.ToLower()))
+                    unknown.Add("Task " + task.ID + " " + task.Name + " [" + task.Text20 + "]");
+            }
+            foreach (Resource resource in project.Resources)
+            {
+                if (resource == null) { continue; }
+                if (Common.CheckGuid(resource.Text20) && !peopleIds.Contains(resource.Text20.ToLower()))
+                    unknown.Add("Resource " + resource.Name + " [" + resource.Text20 + "]");
+            }
+            Cursor.Current = Cursors.Default;
+            if (unknown.Count == 0)
+                MessageBox.Show("All linked tasks and resources of this project are known to Connections Online.", "Validate", MessageBoxButtons.OK);
+            else
+                MessageBox.Show("These items are not known to Connections Online:\n\n" + string.Join("\n", unknown), "Validate", MessageBoxButtons.OK);
+            Common.GarbageCollection();
+        }
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
         {
             if (_DeletedItems != null) { _DeletedItems.Clear(); }

@@ -105,7 +105,7 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         [DispId(188743712)]
-        object PercentComplete
+        dynamic PercentComplete
         {
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -223,7 +223,7 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         [DispId(188743772)]
-        object Summary
+        dynamic Summary
         {
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -299,7 +299,7 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         [DispId(188743979)]
-        object Flag18
+        dynamic Flag18
         {
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -313,7 +313,7 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         [DispId(188743981)]
-        object Flag20
+        dynamic Flag20
         {
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -468,7 +468,7 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         [DispId(188744959)]
-        object Active
+        dynamic Active
         {
             [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.Struct)]
