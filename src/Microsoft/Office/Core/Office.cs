@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Core
 {
     [Guid("55F88893-7708-11D1-ACEB-006008961DA5")]
-    [TypeIdentifier]
     [ComImport]
     public interface CommandBars : IEnumerable
     {
@@ -14,7 +13,6 @@ namespace Microsoft.Office.Core
     }
 
     [Guid("000C0304-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface CommandBar
     {
@@ -23,7 +21,6 @@ namespace Microsoft.Office.Core
     }
 
     [Guid("000C0306-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface CommandBarControls : IEnumerable
     {
@@ -32,7 +29,6 @@ namespace Microsoft.Office.Core
     }
 
     [Guid("000C0308-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface CommandBarControl
     {
@@ -45,7 +41,6 @@ namespace Microsoft.Office.Core
     }
 
     [Guid("000C030A-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface CommandBarPopup : CommandBarControl
     {
@@ -53,7 +48,6 @@ namespace Microsoft.Office.Core
     }
 
     [Guid("000C030E-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface CommandBarButton : CommandBarControl
     {

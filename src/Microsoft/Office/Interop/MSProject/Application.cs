@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.MSProject
 {
     [Guid("00020B00-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface _MSProject
     {
@@ -26,7 +25,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("00020B01-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface _EProjectApp2_Event
     {
@@ -46,14 +44,12 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("00020B03-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Application : _MSProject, _EProjectApp2_Event
     {
     }
 
     [Guid("00020B04-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Projects : IEnumerable
     {
@@ -62,7 +58,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("00020B05-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Project
     {
@@ -78,7 +73,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("000C0C41-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Resources : IEnumerable
     {
@@ -89,7 +83,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("000C0C42-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Resource
     {
@@ -105,7 +98,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("000C0C43-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Assignments : IEnumerable
     {
@@ -114,7 +106,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("000C0C44-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Assignment
     {
@@ -137,7 +128,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("00020B07-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Selection
     {
@@ -145,7 +135,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("00020B08-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface EventInfo
     {

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.MSProject
 {
     [Guid("000C0C3F-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("UniqueID")]
     public interface Task
@@ -511,7 +510,6 @@ namespace Microsoft.Office.Interop.MSProject
     }
 
     [Guid("000C0C40-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     [ComImport]
     public interface Tasks : IEnumerable
     {
@@ -546,7 +544,6 @@ namespace Microsoft.Office.Interop.MSProject
 
     [Guid("103EF3DC-9FCE-4611-8C8B-F306C8881CA5")]
     [DefaultMember("Name")]
-    [TypeIdentifier]
     [ComImport]
     public interface View
     {
@@ -575,7 +572,6 @@ namespace Microsoft.Office.Interop.MSProject
 
     [Guid("00020B02-0000-0000-C000-000000000046")]
     [DefaultMember("Caption")]
-    [TypeIdentifier]
     [InterfaceType((short)2)]
     [ComImport]
     public interface Window
@@ -592,6 +588,5 @@ namespace Microsoft.Office.Interop.MSProject
         }
     }
 
-    [TypeIdentifier("a7107640-94df-1068-855e-00dd01075445", "Microsoft.Office.Interop.MSProject._EProjectApp2_ProjectAssignmentNewEventHandler")]
     public delegate void _EProjectApp2_ProjectAssignmentNewEventHandler([MarshalAs(UnmanagedType.Interface)] Project pj, int ID);
 }
