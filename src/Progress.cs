@@ -77,6 +77,7 @@ namespace CalreNex
                 oCOL.ProgressUpdate += new COL4.ProgressHandler(oCOL_ProgressUpdate);
                 oAddIn.IsSyncing = true;
                 this._RetVal = SynchronizeProject(this.thisProject, this._delItems);
+                oCOL.ProgressUpdate -= new COL4.ProgressHandler(oCOL_ProgressUpdate);
                 oAddIn.IsSyncing = false;
                 this.Close();
             }

@@ -1194,7 +1194,7 @@ namespace CalreNex
             {
                 Form fp = (Form)sender;
                 fp.Visible = false;
-                fp.Dispose();
+                if (!fp.Modal) fp.Dispose();  // disposing a modal form inside its own ShowDialog fails; the collector takes it
             }
             catch { }
             IsCOL4Sync = false;

@@ -53,10 +53,12 @@ namespace ProjectHost
             return F.TryGetValue(name, out v) && v != null ? v : fallback;
         }
 
-        /// <summary>Sets a field, raising the Before...Change2 event first; a handler can cancel it.</summary>
+        /// <summary>Sets a field, raising the Before...Change2 event first; a handler can cancel it. The same value again is no change.</summary>
         public void Set(string name, object value)
         {
             value = Normalize(name, value);
+            object old;
+            if (F.TryGetValue(name, out old) && Equals(old, value)) return;
             if (!BeforeChange(name, value)) return;
             F[name] = value;
             App.OnChanged();
@@ -153,6 +155,12 @@ namespace ProjectHost
                 t.F["BaselineStart"] = t.Start;
                 t.F["BaselineFinish"] = t.Finish;
                 t.F["BaselineWork"] = t.Work;
+                foreach (HostAssignment a in t.AssignmentList)
+                {
+                    a.F["BaselineWork"] = a.Work;
+                    a.F["BaselineStart"] = t.Start;
+                    a.F["BaselineFinish"] = t.Finish;
+                }
             }
             OnChanged();
             return true;

@@ -79,7 +79,7 @@ namespace CalreNex.Tests
                 Action<Form> act = steps.Dequeue().Item2;
                 idleSince = DateTime.MaxValue;
                 Seen.Add(Describe(form));
-                act(form);
+                marshal.BeginInvoke(act, form);   // outside Tick, so that a dialog it opens gets its ticks
                 return;
             }
             if (idleSince == DateTime.MaxValue) idleSince = DateTime.Now;
@@ -88,7 +88,7 @@ namespace CalreNex.Tests
                 Seen.Add("UNEXPECTED " + Describe(form));
                 idleSince = DateTime.MaxValue;
                 Button cancel = Buttons(form).FirstOrDefault(b => b.Text.Replace("&", "") == "Cancel") ?? Buttons(form).First();
-                cancel.PerformClick();
+                marshal.BeginInvoke((Action)cancel.PerformClick);
             }
         }
 
