@@ -948,6 +948,7 @@ namespace CalreNex
                 mapfrm.Dispose();
                 if (result.Equals(DialogResult.Cancel) || string.IsNullOrEmpty(project.ProjectSummaryTask.Text11))
                 {
+                    IsImport = false;
                     CancelDefault = true;
                     Ctrl.Enabled = true;
                     Common.GarbageCollection();

@@ -70,6 +70,25 @@ namespace CalreNex.Tests
             Assert.DoesNotContain(Seen, s => s.StartsWith("UNEXPECTED"));
         }
 
+        /// <summary>Runs a test body with the COL stand-in running, a stored login and the add-in loaded.</summary>
+        public static void Online(bool samplePlan, Action<Session, ColServer> body)
+        {
+            OnUi(() =>
+            {
+                string url;
+                ColServer server = StartService(out url);
+                StoreLogin(url);
+                Session s = new Session(samplePlan);
+                try { body(s, server); }
+                finally
+                {
+                    s.Dispose();
+                    server.Stop();
+                    ClearSettings();
+                }
+            });
+        }
+
         static void Tick(object sender, EventArgs e)
         {
             Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !(f is Progress));

@@ -26,12 +26,8 @@ namespace CalreNex.Tests
         [Fact]
         public void NewProjectFromCOL_BuildsThePlan_SendsItBack_AndSaves()
         {
-            OnUi(() =>
+            Online(false, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session(false);
                 Import(s, "Office Move");
 
                 HostProject plan = s.Plan;
@@ -55,40 +51,34 @@ namespace CalreNex.Tests
                 Assert.NotEqual("", plan.Summary.Text12);
                 Assert.True(File.Exists(Path.Combine(Dir, "Office Move.plan")));
                 Assert.Equal(5, server.Data.Sites[0].Projects.Single().Tasks.Count);
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
 
         [Fact]
         public void NewProjectFromCOL_Cancel_ImportsNothing()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session(false);
+                HostProject sample = s.Plan;
                 Press("Cancel");
                 s.Click("New Project from Connections Online");
                 Assert.Empty(s.Plan.TaskList);
                 Assert.Equal("", s.Plan.Summary.Text11);
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
+
+                sample.Activate();   // and change tracking goes on
+                s.Link();
+                s.Task("Code").Name = "Code it";
+                Assert.True((bool)s.Task("Code it").Flag20);
             });
         }
 
         [Fact]
         public void Import_OutdentsByEveryLevel_AndKeepsManualWorkInNumber20WithUseNo20()
         {
-            OnUi(() =>
+            Online(false, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\CalreNex\COL4").SetValue("UseNo20", "True");
+                On<Options>(f => { ((CheckBox)Find(f, "chkUseNo20")).Checked = true; Ok(f); });
+                s.Click("Options");
                 Site site = server.Data.Sites[0];
                 Proj deep = new Proj { Id = Guid.NewGuid(), Name = "Deep", OrganizationId = site.Id };
                 Guid a = Guid.NewGuid(), b = Guid.NewGuid();
@@ -98,16 +88,12 @@ namespace CalreNex.Tests
                     Assignments = { new Work { IndividualId = site.People[3].Id, PlannedHours = 2, ManualHours = 1.5 } } });
                 deep.Tasks.Add(new Item { Id = Guid.NewGuid(), Name = "D", Rank = 2 });
                 site.Projects.Add(deep);
-                Session s = new Session(false);
                 Import(s, "Deep");
 
                 Assert.Equal(new[] { "A 1", "B 2", "C 3", "D 1" }, s.Plan.TaskList.Select(t => t.Name + " " + t.OutlineLevel));
                 HostAssignment work = s.Task("C").AssignmentList.Single();
                 Assert.Equal(1.5, work.Number20);
                 Assert.Equal(0.0, work.ActualWork);
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
     }

@@ -12,12 +12,8 @@ namespace CalreNex.Tests
         [Fact]
         public void ImportResources_AddsTheChosenPeople()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 On<ImportResource>(f =>
                 {
                     CheckedListBox list = (CheckedListBox)Find(f, "lstResources");
@@ -36,21 +32,14 @@ namespace CalreNex.Tests
                 s.App.CloseProject(s.Plan);
                 Press("OK", "Please open a project file");
                 s.Click("Import Resources");
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
 
         [Fact]
         public void Validate_ReportsWhatCOLDoesNotKnow()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 Press("OK", "not linked");
                 s.Click("Validate");
                 SyncTests.FirstSync(s, 0);
@@ -61,9 +50,6 @@ namespace CalreNex.Tests
                 p.Tasks.RemoveAll(t => t.Name == "Code");
                 Press("OK", "Task 3 Code [" + s.Task("Code").Text20 + "]");
                 s.Click("Validate");
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
     }

@@ -38,12 +38,8 @@ namespace CalreNex.Tests
         [Fact]
         public void FirstSync_MakesTheCOLProject_AndLinksThePlan()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 FirstSync(s, 0);
 
                 Proj p = ProjectOf(server, s);
@@ -59,21 +55,14 @@ namespace CalreNex.Tests
                 Assert.All(s.Plan.ResourceList, r => Assert.True(Common.CheckGuid(r.Text20)));
                 Assert.True(Common.CheckGuid(s.Plan.Summary.Text12.Length > 0 ? p.Id.ToString() : ""));
                 Assert.Contains(p.Id.ToString(), File.ReadAllText(s.Plan.Path));
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
 
         [Fact]
         public void NextSync_SendsRenamesAndDeletions_AndClearsThem()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 FirstSync(s, 0);
                 s.Task("Code").Name = "Code and test";
                 s.Task("Design").Delete();
@@ -82,21 +71,14 @@ namespace CalreNex.Tests
                 Proj p = ProjectOf(server, s);
                 Assert.Equal(new[] { "Build", "Code and test" }, p.Tasks.Select(t => t.Name).OrderBy(n => n));
                 Assert.Empty(Reflect.Field<System.Collections.Generic.List<DeletedItem>>(s.AddIn, "_DeletedItems"));
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
 
         [Fact]
         public void Sync_BringsInTasksAddedOrChangedOnTheService_AtTheirPlace()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 FirstSync(s, 1);   // link to Office Move
                 Assert.Equal(new[] { "Design 1", "Build 1", "Code 2", "Plan the move 1", "Pack 1", "Pack desks 2", "Pack files 2", "Moved in 1" },
                     s.Plan.TaskList.Select(t => t.Name + " " + t.OutlineLevel));
@@ -114,21 +96,14 @@ namespace CalreNex.Tests
                 Sync(s);
                 Assert.Equal(new[] { "Pack 1", "Label boxes 2", "Pack all desks 2", "Pack files 2", "Moved in 1" },
                     s.Plan.TaskList.Skip(4).Select(t => t.Name + " " + t.OutlineLevel));
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
 
         [Fact]
         public void FailedSync_ShowsTheReason_AndThePlanKeepsItsChanges()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 FirstSync(s, 0);
                 s.Task("Code").Name = "Code and test";
                 s.Task("Design").Delete();
@@ -138,21 +113,14 @@ namespace CalreNex.Tests
                 WaitForProgress();
                 Assert.True((bool)s.Task("Code and test").Flag20);
                 Assert.Single(Reflect.Field<System.Collections.Generic.List<DeletedItem>>(s.AddIn, "_DeletedItems"));
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
 
         [Fact]
         public void Close_AfterDeletingALinkedTask_SyncsOnYes()
         {
-            OnUi(() =>
+            Online(true, (s, server) =>
             {
-                string url;
-                ColServer server = StartService(out url);
-                StoreLogin(url);
-                Session s = new Session();
                 FirstSync(s, 0);
                 Proj p = ProjectOf(server, s);
                 s.Task("Design").Delete();
@@ -160,9 +128,6 @@ namespace CalreNex.Tests
                 Press("OK", "Synchronization is Complete");
                 Assert.True(s.App.CloseProject(s.Plan));
                 Assert.DoesNotContain(p.Tasks, t => t.Name == "Design");
-                s.Dispose();
-                server.Stop();
-                ClearSettings();
             });
         }
     }
