@@ -24,24 +24,28 @@ namespace CalreNex
             // 
             // labelProductName
             // 
+            this.labelProductName.AutoSize = true;
             this.labelProductName.Location = new System.Drawing.Point(12, 12);
             this.labelProductName.Name = "labelProductName";
             this.labelProductName.Size = new System.Drawing.Size(330, 17);
             // 
             // labelVersion
             // 
+            this.labelVersion.AutoSize = true;
             this.labelVersion.Location = new System.Drawing.Point(12, 36);
             this.labelVersion.Name = "labelVersion";
             this.labelVersion.Size = new System.Drawing.Size(330, 17);
             // 
             // labelCopyright
             // 
+            this.labelCopyright.AutoSize = true;
             this.labelCopyright.Location = new System.Drawing.Point(12, 60);
             this.labelCopyright.Name = "labelCopyright";
             this.labelCopyright.Size = new System.Drawing.Size(330, 17);
             // 
             // labelDescription
             // 
+            this.labelDescription.AutoSize = true;
             this.labelDescription.Location = new System.Drawing.Point(12, 84);
             this.labelDescription.Name = "labelDescription";
             this.labelDescription.Size = new System.Drawing.Size(330, 34);

@@ -23,6 +23,7 @@ namespace CalreNex
             // 
             // lblResources
             // 
+            this.lblResources.AutoSize = true;
             this.lblResources.Location = new System.Drawing.Point(12, 9);
             this.lblResources.Name = "lblResources";
             this.lblResources.Size = new System.Drawing.Size(360, 13);

@@ -27,6 +27,7 @@ namespace CalreNex
             // 
             // lblAddress
             // 
+            this.lblAddress.AutoSize = true;
             this.lblAddress.Location = new System.Drawing.Point(12, 15);
             this.lblAddress.Name = "lblAddress";
             this.lblAddress.Size = new System.Drawing.Size(100, 13);
@@ -41,6 +42,7 @@ namespace CalreNex
             // 
             // lblUser
             // 
+            this.lblUser.AutoSize = true;
             this.lblUser.Location = new System.Drawing.Point(12, 41);
             this.lblUser.Name = "lblUser";
             this.lblUser.Size = new System.Drawing.Size(100, 13);
@@ -55,6 +57,7 @@ namespace CalreNex
             // 
             // lblPassword
             // 
+            this.lblPassword.AutoSize = true;
             this.lblPassword.Location = new System.Drawing.Point(12, 67);
             this.lblPassword.Name = "lblPassword";
             this.lblPassword.Size = new System.Drawing.Size(100, 13);

@@ -23,6 +23,7 @@ namespace CalreNex
             // 
             // lblProjects
             // 
+            this.lblProjects.AutoSize = true;
             this.lblProjects.Location = new System.Drawing.Point(12, 9);
             this.lblProjects.Name = "lblProjects";
             this.lblProjects.Size = new System.Drawing.Size(360, 13);
