@@ -2,6 +2,7 @@ namespace CalreNex
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Net;
     using System.Text;
@@ -222,7 +223,7 @@ namespace CalreNex
                     if (a == null) continue;
                     Resource r = thisProject.Resources[a.ResourceUniqueID];
                     double manual = UseNo20 ? a.Number20 : Convert.ToDouble(a.ActualWork) / 60;
-                    people.Add(string.Join("|", r.Text20, r.Name, Convert.ToDouble(a.BaselineWork) / 60, manual));
+                    people.Add(string.Join("|", r.Text20, r.Name, (Convert.ToDouble(a.BaselineWork) / 60).ToString(CultureInfo.InvariantCulture), manual.ToString(CultureInfo.InvariantCulture)));
                 }
                 s.PeopleResponsible = string.Join(";", people);
                 tasks.Add(s);
@@ -325,10 +326,12 @@ namespace CalreNex
                     Resource r = parts.Length == 4 ? FindResource(thisProject, parts[0]) : null;
                     if (r == null) continue;
                     Assignment a = FindAssignment(thisProject, t, parts[0]) ?? t.Assignments.Add(t.ID, r.ID, Type.Missing);
-                    a.BaselineWork = Convert.ToDouble(parts[2]) * 60;
-                    a.Work = Convert.ToDouble(parts[2]) * 60;
-                    if (UseNo20) a.Number20 = Convert.ToDouble(parts[3]);
-                    else if (t.Active) a.ActualWork = Convert.ToDouble(parts[3]) * 60;
+                    double planned = Convert.ToDouble(parts[2], CultureInfo.InvariantCulture);
+                    double manual = Convert.ToDouble(parts[3], CultureInfo.InvariantCulture);
+                    a.BaselineWork = planned * 60;
+                    a.Work = planned * 60;
+                    if (UseNo20) a.Number20 = manual;
+                    else if (t.Active) a.ActualWork = manual * 60;
                 }
             }
             return true;
