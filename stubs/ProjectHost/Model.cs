@@ -64,7 +64,7 @@ namespace ProjectHost
             App.OnChanged();
         }
 
-        protected string Text(string name) { return (string)Get(name, ""); }
+        internal string Text(string name) { return (string)Get(name, ""); }
         protected bool Flag(string name) { return (bool)Get(name, false); }
         protected double Number(string name) { return (double)Get(name, 0.0); }
         protected object Date(string name) { return Get(name, "NA"); }
@@ -348,6 +348,8 @@ namespace ProjectHost
                 if (!App.RaiseTaskDelete(x)) return;
             }
             foreach (HostTask x in all) TaskList.Remove(x);
+            foreach (HostTask x in TaskList)
+                x.F["Predecessors"] = string.Join(",", x.Text("Predecessors").Split(',').Where(id => !all.Any(d => d.UniqueID.ToString() == id)));
             App.OnChanged();
         }
 
