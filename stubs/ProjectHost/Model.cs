@@ -43,7 +43,7 @@ namespace ProjectHost
                 string s = value.ToString();
                 return s == "Yes" || s == "True" || s == "1" || s == "-1";
             }
-            if (name == "PercentComplete" || name == "UniqueID" || name == "OutlineLevel" || name.EndsWith("UniqueID")) return Convert.ToInt32(value);
+            if (name == "PercentComplete" || name == "OutlineLevel" || name.EndsWith("UniqueID")) return Convert.ToInt32(value);
             return value.ToString();
         }
 
@@ -64,7 +64,7 @@ namespace ProjectHost
             App.OnChanged();
         }
 
-        internal string Text(string name) { return (string)Get(name, ""); }
+        protected string Text(string name) { return (string)Get(name, ""); }
         protected bool Flag(string name) { return (bool)Get(name, false); }
         protected double Number(string name) { return (double)Get(name, 0.0); }
         protected object Date(string name) { return Get(name, "NA"); }
@@ -349,7 +349,7 @@ namespace ProjectHost
             }
             foreach (HostTask x in all) TaskList.Remove(x);
             foreach (HostTask x in TaskList)
-                x.F["Predecessors"] = string.Join(",", x.Text("Predecessors").Split(',').Where(id => !all.Any(d => d.UniqueID.ToString() == id)));
+                x.F["Predecessors"] = string.Join(",", x.PredecessorIds.Where(id => !all.Any(d => d.UniqueID == id)));
             App.OnChanged();
         }
 
@@ -441,7 +441,7 @@ namespace ProjectHost
 
         public MSP.Tasks OutlineChildren { get { return new HostTasks(P, Children()); } }
 
-        List<int> PredecessorIds { get { return Text("Predecessors").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList(); } }
+        internal List<int> PredecessorIds { get { return Text("Predecessors").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList(); } }
 
         /// <summary>The UniqueIDs of the tasks this one follows, comma separated.</summary>
         public string Predecessors { get { return Text("Predecessors"); } set { Set("Predecessors", value); } }
