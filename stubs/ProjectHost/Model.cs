@@ -111,6 +111,7 @@ namespace ProjectHost
             HostProject p = PlanFile.Load(this, path);
             OpenProjects.Add(p);
             Active = p;
+            CurrentTable = new HostView(p.CurrentView).Type == MSP.PjItemType.pjResourceItem ? "Resource Sheet" : "Entry";
             OnChanged();
             return p;
         }
