@@ -232,7 +232,7 @@ namespace CalreNex
                             // combo is raised 3 pixels so its text lines up with the label.
                             l.Top = nTopLabel + ((nCount - 1) * (nSpacing + nHeightControl));
                             l.Width = nWidthLabel;
-                            l.Height = nHeightControl;
+                            l.AutoSize = true;
                             // The resource ID in Tag links the row back to its resource. Assign
                             // casts the combo's Tag to int and passes it to FindResource.
                             l.Tag = resource.ID;
