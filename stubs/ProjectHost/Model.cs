@@ -111,7 +111,7 @@ namespace ProjectHost
             HostProject p = PlanFile.Load(this, path);
             OpenProjects.Add(p);
             Active = p;
-            CurrentTable = new HostView(p.CurrentView).Type == MSP.PjItemType.pjResourceItem ? "Resource Sheet" : "Entry";
+            CurrentTable = TableOf(p.CurrentView);
             OnChanged();
             return p;
         }
@@ -167,12 +167,18 @@ namespace ProjectHost
             return true;
         }
 
+        /// <summary>The table a view shows: the Resource Sheet's for a resource view, else Entry.</summary>
+        static string TableOf(string view)
+        {
+            return new HostView(view).Type == MSP.PjItemType.pjResourceItem ? "Resource Sheet" : "Entry";
+        }
+
         public bool ViewApplyEx(object Name, object SinglePane, object Toggle)
         {
             HostView prev = new HostView(Active.CurrentView);
             Active.CurrentView = Name.ToString().Replace("&", "");
             HostView next = new HostView(Active.CurrentView);
-            CurrentTable = next.Type == MSP.PjItemType.pjResourceItem ? "Resource Sheet" : "Entry";
+            CurrentTable = TableOf(next.Name);
             Raise(i => { if (WindowViewChange != null) WindowViewChange(Window, prev, next, true); });
             OnChanged();
             return true;
