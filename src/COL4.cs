@@ -177,8 +177,8 @@ namespace CalreNex
             if (Common.TryDateTimeFromISOString(summary.Text12, out t0)) lastSync = t0;
 
             OnProgress(string.Format("Sending {0} deleted tasks and {1} deleted resources and assignments to Connections Online.",
-                Globals.ThisAddIn.DeletedItemCount(guid, delItems, DeletedItem.DeletedItemTypeEnum.ditResource),
-                Globals.ThisAddIn.DeletedItemCount(guid, delItems, DeletedItem.DeletedItemTypeEnum.ditAssignment)));
+                Globals.ThisAddIn.DeletedItemCount(guid, delItems, DeletedItem.DeletedItemTypeEnum.ditTask),
+                Globals.ThisAddIn.DeletedItemCount(guid, delItems, DeletedItem.DeletedItemTypeEnum.ditResource) + Globals.ThisAddIn.DeletedItemCount(guid, delItems, DeletedItem.DeletedItemTypeEnum.ditAssignment)));
             JObject answer = SendSync(thisProject, pID, lastSync, delItems.Where(d => d.ProjectID.Equals(guid)).ToList());
             if (answer == null) return false;
 

@@ -1,9 +1,9 @@
 namespace CalreNex
 {
     /// <summary>
-    /// A linked item deleted from the plan since the last synchronization. The handlers log a
-    /// deleted task as ditResource (task id in ID1) and a deleted resource as ditAssignment with
-    /// ID2 empty; an assignment is ditAssignment with the task id in ID1 and the resource id in ID2.
+    /// A linked item deleted from the plan since the last synchronization: a task (ditTask) or a
+    /// resource (ditResource) with its id in ID1 and ID2 empty, or an assignment (ditAssignment)
+    /// with the task id in ID1 and the resource id in ID2.
     /// </summary>
     public class DeletedItem
     {
@@ -11,7 +11,8 @@ namespace CalreNex
         {
             ditUNKNOWN = 0,
             ditAssignment,
-            ditResource
+            ditResource,
+            ditTask
         }
 
         public DeletedItem(string ProjectID, string ID1, string ID2, int UniqueID, DeletedItemTypeEnum Type)

@@ -218,7 +218,7 @@ namespace CalreNex
                             {
                                 if (asg != null)
                                 {
-                                    if (iv.Contains(asg.Index.ToString()))
+                                    if (iv.Contains(asg.UniqueID.ToString()))
                                     {
                                         t.Flag20 = true;
                                     }
@@ -854,7 +854,7 @@ namespace CalreNex
                 this._DeletedItems.Add(model);
             }
 
-            RemoveNewAssignment(asg.Index);
+            RemoveNewAssignment(asg.UniqueID);
 
             Common.GarbageCollection();
         }
@@ -884,7 +884,7 @@ namespace CalreNex
                     }
                 }
 
-                if (type.Equals(DeletedItem.DeletedItemTypeEnum.ditUNKNOWN))
+                if (!type.Equals(DeletedItem.DeletedItemTypeEnum.ditAssignment))
                 {
                     if (di.ProjectID.ToLower().Equals(ProjectID.ToLower()))
                     {
@@ -946,7 +946,7 @@ namespace CalreNex
             // Create the DeletedItem and add it to the collection of DeletedItems
             if (!this.AlreadyDeleted(SumTask.Guid.ToLower(), res.Text20.ToLower(), string.Empty, DeletedItem.DeletedItemTypeEnum.ditResource))
             {
-                DeletedItem model = new DeletedItem(SumTask.Guid.ToLower(), res.Text20.ToLower(), string.Empty, res.UniqueID, DeletedItem.DeletedItemTypeEnum.ditAssignment);
+                DeletedItem model = new DeletedItem(SumTask.Guid.ToLower(), res.Text20.ToLower(), string.Empty, res.UniqueID, DeletedItem.DeletedItemTypeEnum.ditResource);
                 this._DeletedItems.Add(model);
             }
 
@@ -1006,9 +1006,9 @@ namespace CalreNex
             Task SumTask = this.Application.ActiveProject.ProjectSummaryTask;
 
             // Create the DeletedItem and add it to the collection of DeletedItems
-            if (!this.AlreadyDeleted(SumTask.Guid.ToLower(), tsk.Text20.ToLower(), string.Empty, DeletedItem.DeletedItemTypeEnum.ditResource))
+            if (!this.AlreadyDeleted(SumTask.Guid.ToLower(), tsk.Text20.ToLower(), string.Empty, DeletedItem.DeletedItemTypeEnum.ditTask))
             {
-                DeletedItem model = new DeletedItem(SumTask.Guid.ToLower(), tsk.Text20.ToLower(),string.Empty, tsk.UniqueID, DeletedItem.DeletedItemTypeEnum.ditResource);
+                DeletedItem model = new DeletedItem(SumTask.Guid.ToLower(), tsk.Text20.ToLower(),string.Empty, tsk.UniqueID, DeletedItem.DeletedItemTypeEnum.ditTask);
                 this._DeletedItems.Add(model);
             }
 

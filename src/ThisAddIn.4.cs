@@ -20,6 +20,7 @@ namespace CalreNex
         {
             AboutBox1 about = new AboutBox1();
             about.ShowDialog();
+            about.Dispose();
 
             Common.GarbageCollection();
         }

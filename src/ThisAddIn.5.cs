@@ -39,6 +39,7 @@ namespace CalreNex
         {
             Options options = new Options(oCOL);
             options.ShowDialog();
+            options.Dispose();
 
             Common.GarbageCollection();
         }

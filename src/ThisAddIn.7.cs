@@ -51,7 +51,7 @@ namespace CalreNex
             // Create new project
             Project newProject = this.Application.Projects.Add(missing, missing, missing);
 
-            newProject.Name = "New MS Project " + (this.Application.Projects.Count + 1).ToString() + " from Connections Online";
+            newProject.Name = "New MS Project " + this.Application.Projects.Count.ToString() + " from Connections Online";
 
             Cursor.Current = Cursors.WaitCursor;
 
@@ -131,6 +131,7 @@ namespace CalreNex
 
                 if (dr.Equals(DialogResult.Cancel) || string.IsNullOrEmpty(newProject.ProjectSummaryTask.Text11))
                 {
+                    this.IsImport = false;
                     CancelDefault = true;
                     Ctrl.Enabled = true;
 

@@ -171,7 +171,7 @@ namespace CalreNex
                     foreach (Assignment asg in task.Assignments)
                     {
                         if (asg == null) { continue; }
-                        if (arr.Contains(asg.Index.ToString())) 
+                        if (arr.Contains(asg.UniqueID.ToString())) 
                         {
                             task.Flag20 = true;
                         }
@@ -561,7 +561,7 @@ namespace CalreNex
                 _DeletedItems.Add(item);
             }
 
-            RemoveNewAssignment(asg.Index);
+            RemoveNewAssignment(asg.UniqueID);
 
             Common.GarbageCollection();
         }
@@ -577,8 +577,8 @@ namespace CalreNex
                     Common.GarbageCollection();
                     return true;
                 }
-                // tasks and resource deletions are now logged together until we figure out (if?) we need to sync with the existing array
-                if ((((int)type == 0) && (di.ProjectID.ToLower().Equals(ProjectID.ToLower())) && (di.Type.Equals(type)) && (di.ID1.ToLower() == id1.ToLower())))
+                // task and resource deletions match on ID1 alone
+                if (((!type.Equals(DeletedItem.DeletedItemTypeEnum.ditAssignment)) && (di.ProjectID.ToLower().Equals(ProjectID.ToLower())) && (di.Type.Equals(type)) && (di.ID1.ToLower() == id1.ToLower())))
                 {
                     Common.GarbageCollection();
                     return true;
@@ -603,7 +603,7 @@ namespace CalreNex
             Task summary = prj.ProjectSummaryTask;
             if (AlreadyDeleted(summary.Guid.ToLower(), res.Text20.ToLower(), string.Empty, DeletedItem.DeletedItemTypeEnum.ditResource) == false)
             {
-                DeletedItem item = new DeletedItem(summary.Guid.ToLower(), res.Text20.ToLower(), string.Empty, res.UniqueID, DeletedItem.DeletedItemTypeEnum.ditAssignment);
+                DeletedItem item = new DeletedItem(summary.Guid.ToLower(), res.Text20.ToLower(), string.Empty, res.UniqueID, DeletedItem.DeletedItemTypeEnum.ditResource);
                 _DeletedItems.Add(item);
             }
             if (res.Flag20) { res.Flag20 = false; }
@@ -628,9 +628,9 @@ namespace CalreNex
             if (oCOL.UseFullLogging) Log.LogToFile("Application_ProjectBeforeTaskDelete2");
             Project prj = Application.ActiveProject;
             Task summary = prj.ProjectSummaryTask;
-            if (AlreadyDeleted(summary.Guid.ToLower(), tsk.Text20.ToLower(), string.Empty, DeletedItem.DeletedItemTypeEnum.ditResource) == false)
+            if (AlreadyDeleted(summary.Guid.ToLower(), tsk.Text20.ToLower(), string.Empty, DeletedItem.DeletedItemTypeEnum.ditTask) == false)
             {
-                DeletedItem item = new DeletedItem(summary.Guid.ToLower(), tsk.Text20.ToLower(), string.Empty, tsk.UniqueID, DeletedItem.DeletedItemTypeEnum.ditResource);
+                DeletedItem item = new DeletedItem(summary.Guid.ToLower(), tsk.Text20.ToLower(), string.Empty, tsk.UniqueID, DeletedItem.DeletedItemTypeEnum.ditTask);
                 _DeletedItems.Add(item);
             }
 
@@ -771,6 +771,7 @@ namespace CalreNex
         {
             Form frm = new AboutBox1();
             frm.ShowDialog();
+            frm.Dispose();
             Common.GarbageCollection();
         }
 
@@ -791,6 +792,7 @@ namespace CalreNex
         {
             Form frm = new Options(oCOL);
             frm.ShowDialog();
+            frm.Dispose();
             Common.GarbageCollection();
         }
         private void copybutton_Click(Microsoft.Office.Core.CommandBarButton Ctrl, ref bool CancelDefault)
@@ -877,7 +879,7 @@ namespace CalreNex
             DialogResult result;
 
             Project project = Application.Projects.Add();
-            project.Name = "New MS Project " + (Application.Projects.Count + 1) + " from Connections Online";
+            project.Name = "New MS Project " + Application.Projects.Count + " from Connections Online";
 
             Cursor.Current = Cursors.WaitCursor;
             if (project != null)

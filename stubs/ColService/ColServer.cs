@@ -193,7 +193,7 @@ namespace ColService
             foreach (JToken d in req["Deleted"])
             {
                 Guid id1 = Guid.Parse((string)d["ID1"]);
-                if ((string)d["Type"] == "ditResource")
+                if ((string)d["Type"] == "ditTask")
                 {
                     foreach (Item t in Outline(p).Select(x => x.Item1).Where(t => t.Id == id1 || IsUnder(p, t, id1)).ToList())
                     {

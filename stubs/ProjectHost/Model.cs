@@ -331,7 +331,7 @@ namespace ProjectHost
             HostAssignment a = new HostAssignment(t, r, NextUid++);
             a.F["Work"] = t.DurationMinutes;
             t.AssignmentList.Add(a);
-            App.RaiseAssignmentNew(this, a.Index);
+            App.RaiseAssignmentNew(this, a.UniqueID);
             App.OnChanged();
             return a;
         }

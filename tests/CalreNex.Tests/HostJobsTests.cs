@@ -91,12 +91,13 @@ namespace CalreNex.Tests
                 List<DeletedItem> items = Deleted(s);
                 Assert.Equal(3, items.Count);
                 Assert.Contains(items, d => d.Type == DeletedItem.DeletedItemTypeEnum.ditAssignment && d.ID1 == code.Text20.ToLower() && d.ID2 == john && d.ProjectID == guid);
-                Assert.Contains(items, d => d.Type == DeletedItem.DeletedItemTypeEnum.ditAssignment && d.ID1 == jane.Text20.ToLower() && d.ID2 == "");
-                Assert.Contains(items, d => d.Type == DeletedItem.DeletedItemTypeEnum.ditResource && d.ID1 == design && d.ID2 == "");
+                Assert.Contains(items, d => d.Type == DeletedItem.DeletedItemTypeEnum.ditResource && d.ID1 == jane.Text20.ToLower() && d.ID2 == "");
+                Assert.Contains(items, d => d.Type == DeletedItem.DeletedItemTypeEnum.ditTask && d.ID1 == design && d.ID2 == "");
                 ThisAddIn addIn = (ThisAddIn)s.AddIn;
                 Assert.True(addIn.AlreadyDeleted(guid, code.Text20, john, DeletedItem.DeletedItemTypeEnum.ditAssignment));
                 Assert.False(addIn.AlreadyDeleted(guid, code.Text20, jane.Text20, DeletedItem.DeletedItemTypeEnum.ditAssignment));
                 Assert.Equal(1, addIn.DeletedItemCount(guid, items, DeletedItem.DeletedItemTypeEnum.ditResource));
+                Assert.Equal(1, addIn.DeletedItemCount(guid, items, DeletedItem.DeletedItemTypeEnum.ditTask));
                 s.Dispose();
             });
         }
@@ -111,11 +112,12 @@ namespace CalreNex.Tests
                 HostTask design = s.Task("Design");
                 HostResource john = s.Plan.ResourceList.Single(r => r.Name == "John Smith");
                 HostResource jane = s.Plan.ResourceList.Single(r => r.Name == "Jane Doe");
-                s.Plan.AddAssignment(s.Task("Code"), jane);
+                HostAssignment kept = s.Plan.AddAssignment(s.Task("Code"), jane);
                 HostAssignment added = s.Plan.AddAssignment(design, john);
-                Assert.Equal("2;2", s.Plan.Summary.Text30);
-                design.AssignmentList.First().Delete();   // removes index 1 only
-                Assert.Equal("2;2", s.Plan.Summary.Text30);
+                Assert.Equal(kept.UniqueID + ";" + added.UniqueID, s.Plan.Summary.Text30);
+                design.AssignmentList.First().Delete();   // not a new one
+                added.Delete();
+                Assert.Equal(kept.UniqueID.ToString(), s.Plan.Summary.Text30);
 
                 s.App.FileSave();
                 Assert.True((bool)s.Task("Code").Flag20);
