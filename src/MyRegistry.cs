@@ -24,8 +24,8 @@ namespace CalreNex
             _Error = "";
             try
             {
-                RegistryKey sk1 = Registry.CurrentUser.CreateSubKey(strPath);
-                return (string)sk1.GetValue(KeyName);
+                using (RegistryKey sk1 = Registry.CurrentUser.CreateSubKey(strPath))
+                    return (string)sk1.GetValue(KeyName);
             }
             catch (ArgumentException ex)
             {
@@ -42,8 +42,8 @@ namespace CalreNex
             _Error = "";
             try
             {
-                RegistryKey sk1 = Registry.CurrentUser.CreateSubKey(strPath);
-                sk1.SetValue(KeyName, value);
+                using (RegistryKey sk1 = Registry.CurrentUser.CreateSubKey(strPath))
+                    sk1.SetValue(KeyName, value);
                 return true;
             }
             catch (ArgumentException ex)

@@ -306,8 +306,8 @@ namespace CalreNex
                                         // Creates the assignment by task and resource UniqueID;
                                         // Type.Missing leaves units at their default.
                                         Microsoft.Office.Interop.MSProject.Assignment a = newTask.Assignments.Add(newTask.UniqueID, r.UniqueID, Type.Missing);
-                                        manualWork = System.Convert.ToDouble(assignmentComponents[3].ToString());
-                                        plannedWork = System.Convert.ToDouble(assignmentComponents[2].ToString());
+                                        manualWork = System.Convert.ToDouble(assignmentComponents[3].ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                        plannedWork = System.Convert.ToDouble(assignmentComponents[2].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 
                                         try
                                         {

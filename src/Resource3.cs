@@ -267,10 +267,9 @@ namespace CalreNex
                             }
                             else
                             {
-                                // FindString matches by prefix, so it selects the first user whose
-                                // FullName starts with Text21. If nothing matches, the result is
-                                // -1, which leaves the combo with no selection.
-                                int iSelectIndex = c.FindString(resource.Text21);
+                                // Selects the user whose id is Text20. If nothing matches, the
+                                // result is -1, which leaves the combo with no selection.
+                                int iSelectIndex = Array.FindIndex(individuals, x => x.Id.ToString().Equals(resource.Text20, StringComparison.OrdinalIgnoreCase));
                                 c.SelectedIndex = iSelectIndex;
                             }
                            
@@ -367,7 +366,7 @@ namespace CalreNex
                             return false;
                         }
                         res.Text20 = S;
-                        res.Text21 = c.SelectedText.ToString();
+                        res.Text21 = c.Text;
                     }
                     else
                     {
@@ -386,7 +385,7 @@ namespace CalreNex
         }
 
         /// <summary>
-        /// Returns true when a named resource other than ID already holds id s in Text20, comparing
+        /// Returns true when the row of a named resource other than ID has user id s picked, comparing
         /// without regard to case.
         /// </summary>
         private bool AlreadyAssigned(int ID, string s)
@@ -407,7 +406,7 @@ namespace CalreNex
 
                     if (!resource.ID.Equals(ID))
                     {
-                        if (resource.Text20.ToLower().Equals(s.ToLower()))
+                        if (Convert.ToString(FindCombos().First(c => c.Tag.Equals(resource.ID)).SelectedValue).ToLower().Equals(s.ToLower()))
                         {
                             //match found
                             return true;

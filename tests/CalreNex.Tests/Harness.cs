@@ -102,7 +102,7 @@ namespace CalreNex.Tests
                 return;
             }
             if (idleSince == DateTime.MaxValue) idleSince = DateTime.Now;
-            else if (steps.Count == 0 && DateTime.Now - idleSince > TimeSpan.FromSeconds(5))
+            else if (DateTime.Now - idleSince > TimeSpan.FromSeconds(5))
             {
                 Seen.Add("UNEXPECTED " + Describe(form));
                 idleSince = DateTime.MaxValue;

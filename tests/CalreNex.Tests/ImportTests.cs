@@ -73,7 +73,7 @@ namespace CalreNex.Tests
         }
 
         [Fact]
-        public void Import_OutdentsByEveryLevel_AndKeepsManualWorkInNumber20WithUseNo20()
+        public void Import_OutdentsByEveryLevel_AndKeepsManualWorkInNumber20WithUseNo20_InAnyCulture()
         {
             Online(false, (s, server) =>
             {
@@ -88,7 +88,10 @@ namespace CalreNex.Tests
                     Assignments = { new Work { IndividualId = site.People[3].Id, PlannedHours = 2, ManualHours = 1.5 } } });
                 deep.Tasks.Add(new Item { Id = Guid.NewGuid(), Name = "D", Rank = 2 });
                 site.Projects.Add(deep);
-                Import(s, "Deep");
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");   // a comma decimal separator
+                try { Import(s, "Deep"); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 
                 Assert.Equal(new[] { "A 1", "B 2", "C 3", "D 1" }, s.Plan.TaskList.Select(t => t.Name + " " + t.OutlineLevel));
                 HostAssignment work = s.Task("C").AssignmentList.Single();

@@ -74,6 +74,44 @@ namespace CalreNex.Tests
             });
         }
 
+        static ComboBox RowOf(Resource3 f, HostResource r)
+        {
+            return f.Controls.Find("panel1", true).Single().Controls.OfType<ComboBox>().Single(c => c.Tag.Equals(r.ID));
+        }
+
+        [Fact]
+        public void MapResources_ShowsTheStoredUser_TakesASwap_AndWritesThePickedNames()
+        {
+            Online(true, (s, server) =>
+            {
+                FirstSync(s, 0);
+                Site site = server.Data.Sites[0];
+                Person twin = new Person { Id = Guid.NewGuid(), FirstName = "Jane", LastName = "Doe", Email = "jane.doe2@example.com" };
+                site.People.Add(twin);
+                HostResource jane = s.Plan.ResourceList.Single(r => r.Name == "Jane Doe");
+                HostResource john = s.Plan.ResourceList.Single(r => r.Name == "John Smith");
+                jane.F["Text20"] = twin.Id.ToString();
+                HostResource richard = s.Plan.AddResource("Richard Roe");
+                object shown = null;
+                string[] names = null;
+                Press("OK", "have not been mapped");
+                On<Resource3>(f =>
+                {
+                    shown = RowOf(f, jane).SelectedValue;
+                    RowOf(f, john).SelectedValue = site.People[3].Id;     // Richard Roe
+                    RowOf(f, richard).SelectedValue = site.People[1].Id;  // John Smith
+                    Ok(f);
+                    names = new[] { john.Text21, richard.Text21 };
+                });
+                Sync(s);
+
+                Assert.Equal(twin.Id, shown);
+                Assert.Equal(new[] { "Richard Roe", "John Smith" }, names);
+                Assert.Equal(site.People[3].Id.ToString(), john.Text20);
+                Assert.Equal(site.People[1].Id.ToString(), richard.Text20);
+            });
+        }
+
         [Fact]
         public void Sync_BringsInTasksAddedOrChangedOnTheService_AtTheirPlace()
         {
