@@ -390,6 +390,7 @@ namespace CalreNex
         /// </summary>
         private bool AlreadyAssigned(int ID, string s)
         {
+            ComboBox[] combos = FindCombos();
             foreach (Resource resource in oProject.Resources)
             {
                 if (resource == null)
@@ -406,7 +407,7 @@ namespace CalreNex
 
                     if (!resource.ID.Equals(ID))
                     {
-                        if (Convert.ToString(FindCombos().First(c => c.Tag.Equals(resource.ID)).SelectedValue).ToLower().Equals(s.ToLower()))
+                        if (Convert.ToString(combos.First(c => c.Tag.Equals(resource.ID)).SelectedValue).ToLower().Equals(s.ToLower()))
                         {
                             //match found
                             return true;
