@@ -12,7 +12,7 @@ namespace CalreNex
         /// </summary>
         /// <param name="guid">The MS Project file UUID.</param>
         /// <param name="lst">The List of DeletedItem items to clear.</param>
-        /// <remarks>Usually invoked on Snychronize.</remarks>
+        /// <remarks>Usually invoked on Synchronize.</remarks>
         public void ClearDeletedItems(string guid, List<DeletedItem> lst)
         {
             for (int i = lst.Count - 1; i >= 0; i--)
