@@ -12,9 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.MSProject;
-using MSR = Microsoft.Office.Interop.MSProject.Resources;
-using MSR1 = Microsoft.Office.Interop.MSProject.Resource;
-using System.Runtime.CompilerServices;
 
 namespace CalreNex
 {
@@ -111,7 +108,7 @@ namespace CalreNex
         {
             Log.LogToFile("SynchronizeProject");
 
-            Guid projectID = System.Guid.Empty;
+            Guid projectID = Guid.Empty;
             Microsoft.Office.Interop.MSProject.Task projectSummary = thisProject.ProjectSummaryTask;
             try
             {
@@ -237,27 +234,26 @@ namespace CalreNex
                     if (project.EndDateProjected.HasValue) projectSummary.BaselineFinish = project.EndDateProjected.Value.Date.ToShortDateString();
 
                     //Let's bring in the individuals.
-                    MSR resources = thisProject.Resources;
+                    Resources resources = thisProject.Resources;
                     // Each remote individual becomes a new resource, with its remote id kept in
                     // Text20.
                     foreach (pTaskIndividual i in ind)
                     {
                         SetStatus("Adding " + i.IndividualFullName + " to Resources.", true);
-                        MSR1 newResource = resources.Add(i.IndividualFullName);
+                        Resource newResource = resources.Add(i.IndividualFullName);
                         newResource.Text20 = i.IndividualId.ToString();
 
                     }
 
-                    List<pTask> L = new List<pTask>();
-                    L = t.ToList();
+                    List<pTask> sorted = t.ToList();
                     // Tasks are added in RankOrder, so each task follows its parent; the level
                     // logic below relies on that order.
-                    L.Sort(delegate(pTask first, pTask next)
+                    sorted.Sort(delegate(pTask first, pTask next)
                            {
                                return first.RankOrder.CompareTo(next.RankOrder);
                            }
                           );
-                    t = L.ToArray();
+                    t = sorted.ToArray();
 
                     // PreviousLevel starts at 1, so a first task at level 1 is neither indented
                     // nor outdented.
@@ -266,13 +262,13 @@ namespace CalreNex
                     tasks = thisProject.Tasks;
 
 
-                    foreach (pTask p2 in t)
+                    foreach (pTask colTask in t)
                     {
-                        SetStatus("Adding Task " + p2.Name + ".", true);
-                        try { Log.LogToFile("[ImportProject 1]  Processing Task: " + p2.Name + " [" + p2.Id.ToString() + "]"); } catch { }
-                        CurrentLevel = p2.Level;
+                        SetStatus("Adding Task " + colTask.Name + ".", true);
+                        try { Log.LogToFile("[ImportProject 1]  Processing Task: " + colTask.Name + " [" + colTask.Id.ToString() + "]"); } catch { }
+                        CurrentLevel = colTask.Level;
                         // Limit name to 255 chars (or Connections Gateway error will occur.
-                        string taskName = p2.Name;
+                        string taskName = colTask.Name;
                         if (taskName.Length > 255)
                         {
                             taskName = taskName.Substring(0, 255);
@@ -280,19 +276,19 @@ namespace CalreNex
 
                         Microsoft.Office.Interop.MSProject.Task newTask = tasks.Add(taskName);
                         // Text20 keeps the remote task id on the new local task.
-                        newTask.Text20 = p2.Id.ToString();
+                        newTask.Text20 = colTask.Id.ToString();
                         newTask.Flag20 = true;
 
                         //Let's process the Assignments...bear in mind that the individuals were brought in as asignment resources.
-                        SetStatus("Adding assignments for Task " + p2.Name + ".", true);
+                        SetStatus("Adding assignments for Task " + colTask.Name + ".", true);
                         
-                        if (p2.PeopleResponsible != null)
+                        if (colTask.PeopleResponsible != null)
                         {
                             // PeopleResponsible holds entries separated by ';'. Each entry has
                             // four '|' fields: field 0 finds the resource, field 2 is planned work
                             // and field 3 is manual work. Entries with any other field count are
                             // skipped, and so are entries whose resource is not found.
-                            string[] assignments = p2.PeopleResponsible.Split(';');
+                            string[] assignments = colTask.PeopleResponsible.Split(';');
                             foreach (string s in assignments)
                             {
                                 string[] assignmentComponents = s.Split('|');
@@ -300,14 +296,14 @@ namespace CalreNex
                                 {
                                    double manualWork = 0;
                                    double plannedWork = 0; 
-                                    MSR1 r = oCOL.FindResource(thisProject, assignmentComponents[0]);
+                                    Resource r = oCOL.FindResource(thisProject, assignmentComponents[0]);
                                     if (r != null)
                                     {
                                         // Creates the assignment by task and resource UniqueID;
                                         // Type.Missing leaves units at their default.
                                         Microsoft.Office.Interop.MSProject.Assignment a = newTask.Assignments.Add(newTask.UniqueID, r.UniqueID, Type.Missing);
-                                        manualWork = System.Convert.ToDouble(assignmentComponents[3].ToString(), System.Globalization.CultureInfo.InvariantCulture);
-                                        plannedWork = System.Convert.ToDouble(assignmentComponents[2].ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                                        manualWork = System.Convert.ToDouble(assignmentComponents[3], System.Globalization.CultureInfo.InvariantCulture);
+                                        plannedWork = System.Convert.ToDouble(assignmentComponents[2], System.Globalization.CultureInfo.InvariantCulture);
 
                                         try
                                         {
@@ -349,20 +345,20 @@ namespace CalreNex
                         }
 
                         // The projected dates set both the scheduled dates and the baseline dates.
-                        if (p2.StartDateProjected.HasValue) 
+                        if (colTask.StartDateProjected.HasValue) 
                         {
-                            newTask.Start = p2.StartDateProjected.Value.ToShortDateString();
-                            newTask.BaselineStart = p2.StartDateProjected.Value.ToShortDateString();
+                            newTask.Start = colTask.StartDateProjected.Value.ToShortDateString();
+                            newTask.BaselineStart = colTask.StartDateProjected.Value.ToShortDateString();
                         }
 
-                        if (p2.EndDateProjected.HasValue) 
+                        if (colTask.EndDateProjected.HasValue) 
                         {
-                            newTask.Finish = p2.EndDateProjected.Value.ToShortDateString();
-                            newTask.BaselineFinish = p2.EndDateProjected.Value.ToShortDateString();
+                            newTask.Finish = colTask.EndDateProjected.Value.ToShortDateString();
+                            newTask.BaselineFinish = colTask.EndDateProjected.Value.ToShortDateString();
                         }
 
-                        if (p2.StartDateActual.HasValue) newTask.ActualStart = p2.StartDateActual.Value.ToShortDateString();
-                        if (p2.EndDateActual.HasValue) newTask.ActualFinish = p2.EndDateActual.Value.ToShortDateString();
+                        if (colTask.StartDateActual.HasValue) newTask.ActualStart = colTask.StartDateActual.Value.ToShortDateString();
+                        if (colTask.EndDateActual.HasValue) newTask.ActualFinish = colTask.EndDateActual.Value.ToShortDateString();
 
                         //This Is overwritten by the assignments, but we need something useful here.
                         double work = 0;
@@ -370,12 +366,12 @@ namespace CalreNex
                         // Each assignment's baseline work is also added up for the task total.
                         foreach (Microsoft.Office.Interop.MSProject.Assignment a in newTask.Assignments)
                         {
-                            if (p2.StartDateProjected.HasValue) a.BaselineStart = p2.StartDateProjected.Value.ToShortDateString();
-                            if (p2.EndDateProjected.HasValue) a.BaselineFinish = p2.EndDateProjected.Value.ToShortDateString();
+                            if (colTask.StartDateProjected.HasValue) a.BaselineStart = colTask.StartDateProjected.Value.ToShortDateString();
+                            if (colTask.EndDateProjected.HasValue) a.BaselineFinish = colTask.EndDateProjected.Value.ToShortDateString();
 
-                            if (p2.StartDateActual.HasValue)
+                            if (colTask.StartDateActual.HasValue)
                             {
-                                a.ActualStart = p2.StartDateActual.Value.ToShortDateString();
+                                a.ActualStart = colTask.StartDateActual.Value.ToShortDateString();
                             }
                             else
                             {
@@ -385,9 +381,9 @@ namespace CalreNex
                             }
 
 
-                            if (p2.EndDateActual.HasValue)
+                            if (colTask.EndDateActual.HasValue)
                             {
-                                a.ActualFinish = p2.EndDateActual.Value.ToShortDateString();
+                                a.ActualFinish = colTask.EndDateActual.Value.ToShortDateString();
                             }
                             else
                             {
@@ -408,9 +404,8 @@ namespace CalreNex
                         {
                             // Steps back one outline level per level of difference; going from
                             // level 3 to level 1 outdents twice.
-                            int i = 0;
                             int diff = PreviousLevel - CurrentLevel;
-                            for (i = 0; i < diff; i++) newTask.OutlineOutdent();
+                            for (int i = 0; i < diff; i++) newTask.OutlineOutdent();
                         }
                         else if (CurrentLevel > PreviousLevel)
                         {
@@ -423,17 +418,17 @@ namespace CalreNex
                         //Set the milestone flag
                         try
                         {
-                            Log.LogToFile("[ImportProject 2] Processing Task: " + p2.Name + " - Setting Milestone to " + p2.Milestone.ToString() + " Duration is " + newTask.Duration.ToString());
+                            Log.LogToFile("[ImportProject 2] Processing Task: " + colTask.Name + " - Setting Milestone to " + colTask.Milestone.ToString() + " Duration is " + newTask.Duration.ToString());
                         }
                         catch { }
 
-                        ((_MSProject)oApp).SetTaskField("Milestone", "No", Type.Missing, Type.Missing, newTask.ID, Type.Missing);
+                        oApp.SetTaskField("Milestone", "No", Type.Missing, Type.Missing, newTask.ID, Type.Missing);
 
                         // Milestone is first forced to No, then set to Yes only for milestones.
                         // Flag18 keeps the intended value so the final pass can apply it again.
-                        if (p2.Milestone == true) ((_MSProject)oApp).SetTaskField("Milestone", "Yes", Type.Missing, Type.Missing, newTask.ID, Type.Missing);
+                        if (colTask.Milestone == true) oApp.SetTaskField("Milestone", "Yes", Type.Missing, Type.Missing, newTask.ID, Type.Missing);
 
-                        newTask.Flag18 = p2.Milestone;
+                        newTask.Flag18 = colTask.Milestone;
 
                         try
                         {
@@ -517,11 +512,11 @@ namespace CalreNex
                 if (t == null) continue;
                 if (t.Flag18)
                 {
-                    ((_MSProject)oApp).SetTaskField("Milestone", "Yes", Type.Missing, Type.Missing, t.ID, Type.Missing);
+                    oApp.SetTaskField("Milestone", "Yes", Type.Missing, Type.Missing, t.ID, Type.Missing);
                 }
                 else
                 {
-                    ((_MSProject)oApp).SetTaskField("Milestone", "No", Type.Missing, Type.Missing, t.ID, Type.Missing);
+                    oApp.SetTaskField("Milestone", "No", Type.Missing, Type.Missing, t.ID, Type.Missing);
                 }
             }
 
