@@ -61,7 +61,7 @@ namespace CalreNex
             int nHeightCombo = 21;
             int nMaxHeight = 480;
             int nHeightPanel = 0;
-            string AIDBE = string.Empty;
+            string escapedId = string.Empty;
 
             Cursor = Cursors.WaitCursor;
 
@@ -142,9 +142,7 @@ namespace CalreNex
                         newrow["ID"] = entry.Id;
                         newrow["FirstName"] = entry.FirstName;
                         newrow["LastName"] = entry.LastName;
-                        // DataTable column lookup ignores case when no two columns differ only by
-                        // case, so "Fullname" resolves to the FullName column.
-                        newrow["Fullname"] = entry.FullName;
+                        newrow["FullName"] = entry.FullName;
                         newrow["Email"] = entry.Email;
                         Individuals.Rows.Add(newrow);
                     }
@@ -168,8 +166,8 @@ namespace CalreNex
                             {
                                 // Single quotes are doubled because the id is placed inside a
                                 // quoted literal in a DataTable filter expression.
-                                AIDBE = resource.Text20.Replace("'", "''");
-                                DataRow[] rows = Individuals.Select("ID='" + AIDBE + "'");
+                                escapedId = resource.Text20.Replace("'", "''");
+                                DataRow[] rows = Individuals.Select("ID='" + escapedId + "'");
                                 if (rows.Length == 0)
                                 {
                                     resource.Text20 = String.Empty;
@@ -177,8 +175,8 @@ namespace CalreNex
                                 }
                                 else
                                 {
-                                    DataRow P = rows[0];
-                                    resource.Text21 = P["FullName"].ToString();
+                                    DataRow match = rows[0];
+                                    resource.Text21 = match["FullName"].ToString();
                                 }
                             }
 
@@ -218,9 +216,9 @@ namespace CalreNex
                                 // One".
                                 if (rows.Length != 0)
                                 {
-                                    DataRow P = rows[0];
-                                    resource.Text20 = P["ID"].ToString();
-                                    resource.Text21 = P["FullName"].ToString();
+                                    DataRow match = rows[0];
+                                    resource.Text20 = match["ID"].ToString();
+                                    resource.Text21 = match["FullName"].ToString();
                                 }
                             }
 
@@ -262,15 +260,13 @@ namespace CalreNex
 
                             if (resource.Text20 == String.Empty)
                             {
-                                int iSelectIndex = c.FindString("Select One");
-                                c.SelectedIndex = iSelectIndex;
+                                c.SelectedIndex = c.FindString("Select One");
                             }
                             else
                             {
                                 // Selects the user whose id is Text20. If nothing matches, the
                                 // result is -1, which leaves the combo with no selection.
-                                int iSelectIndex = Array.FindIndex(individuals, x => x.Id.ToString().Equals(resource.Text20, StringComparison.OrdinalIgnoreCase));
-                                c.SelectedIndex = iSelectIndex;
+                                c.SelectedIndex = Array.FindIndex(individuals, x => x.Id.ToString().Equals(resource.Text20, StringComparison.OrdinalIgnoreCase));
                             }
                            
                             nCount++;
@@ -298,23 +294,23 @@ namespace CalreNex
         {
             // Splits on single spaces. "Mary Ann Smith" gives ["Mary", "Smith"], because a middle
             // word is dropped. "Admin" gives ["!", "Admin"]. "Jane Doe" gives ["Jane", "Doe"].
-            string[] Orig = name.Split(' ');
+            string[] words = name.Split(' ');
             string[] res = new string[2];
             res[0] = "#";
             res[1] = "#";
-            if (Orig.Length == 2)
+            if (words.Length == 2)
             {
-                Orig.CopyTo(res, 0);
+                words.CopyTo(res, 0);
             }
-            if (Orig.Length >= 3)
+            if (words.Length >= 3)
             {
-                res[0] = Orig[0];
-                res[1] = Orig[2];
+                res[0] = words[0];
+                res[1] = words[2];
             }
-            if (Orig.Length == 1)
+            if (words.Length == 1)
             {
                 res[0] = "!";
-                res[1] = Orig[0];
+                res[1] = words[0];
             }
             return res;
         }
@@ -331,7 +327,7 @@ namespace CalreNex
 
                 foreach (ComboBox c in combos)
                 {
-                    string S = string.Empty;
+                    string selectedId = string.Empty;
 
                     // A row is rejected when it has no selection, an empty value, or the
                     // Guid.Empty placeholder; all three show the same message.
@@ -342,22 +338,22 @@ namespace CalreNex
                         return false;
                     }
                     else
-                        S = c.SelectedValue.ToString();
+                        selectedId = c.SelectedValue.ToString();
 
-                    if (S.Equals(string.Empty))
+                    if (selectedId.Equals(string.Empty))
                     {
                         c.Focus();
 
                         MessageBox.Show("All Resources must be mapped to a Connections Online User to synchronize. Please use the dropdowns on the right to pick a Connections Online user for each Project Resource.  If the Individual is not listed, please add them in Connections Online before proceeding with this synchronization.", "Resource Error", MessageBoxButtons.OK);
                         return false;
                     }
-                    else if (S.Equals(Guid.Empty.ToString()))
+                    else if (selectedId.Equals(Guid.Empty.ToString()))
                     {
                         c.Focus();
                         MessageBox.Show("All Resources must be mapped to a Connections Online User to synchronize. Please use the dropdowns on the right to pick a Connections Online user for each Project Resource.  If the Individual is not listed, please add them in Connections Online before proceeding with this synchronization.", "Resource Error", MessageBoxButtons.OK);
                         return false;
                     }
-                    else if (!AlreadyAssigned((int)(c.Tag), S))
+                    else if (!AlreadyAssigned((int)(c.Tag), selectedId))
                     {
                         //add the selectedvalue to the text field
                         Resource res = FindResource((int)(c.Tag));
@@ -365,7 +361,7 @@ namespace CalreNex
                         {
                             return false;
                         }
-                        res.Text20 = S;
+                        res.Text20 = selectedId;
                         res.Text21 = c.Text;
                     }
                     else
