@@ -70,7 +70,7 @@ namespace CalreNex
                 }
                 else
                 {
-                    wbs = tRank.ToString();
+                    wbs = tRank;
                     iIndent = 1;
                     t = FindByWBS(thisProject, wbs);
                 }
@@ -82,38 +82,32 @@ namespace CalreNex
 
         private string AddOneToWBS(string wbs)
         {
-            string w;
-            string NewWBS;
-            string l;
+            string lastNumber;
+            string prefix;
 
             if (!wbs.Contains('.'))
             {
                 return (Convert.ToInt32(wbs) + 1).ToString();
             }
-            w = string.Empty;
 
             //ok need to replace the last number on higher level in the WBS
-            NewWBS = wbs.Substring(wbs.LastIndexOf('.') + 1);
-            l = wbs.Substring(0, wbs.LastIndexOf('.') + 1);
-            w = l + (Convert.ToInt32(NewWBS) + 1).ToString();
-
-            return w;
+            lastNumber = wbs.Substring(wbs.LastIndexOf('.') + 1);
+            prefix = wbs.Substring(0, wbs.LastIndexOf('.') + 1);
+            return prefix + (Convert.ToInt32(lastNumber) + 1).ToString();
         }
 
         private Task FindByWBS(Project thisProject, string wbs)
         {
-            Task s = null;
             foreach (Task t in thisProject.Tasks)
             {
                 if (t == null)
                     continue;
                 if (t.WBS == wbs)
                 {
-                    s = t;
-                    break;
+                    return t;
                 }
             }
-            return s;
+            return null;
         }
 
 

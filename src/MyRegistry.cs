@@ -1,7 +1,6 @@
 namespace CalreNex
 {
     using System;
-    using System.Windows.Forms;
     using Microsoft.Win32;
 
     internal static class MyRegistry
@@ -19,13 +18,13 @@ namespace CalreNex
         /// <summary>
         /// Reads the value from the Reg-Path and Name
         /// </summary>
-        public static string Read(string strPath, string KeyName)
+        public static string Read(string path, string keyName)
         {
             _Error = "";
             try
             {
-                using (RegistryKey sk1 = Registry.CurrentUser.CreateSubKey(strPath))
-                    return (string)sk1.GetValue(KeyName);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(path))
+                    return (string)key.GetValue(keyName);
             }
             catch (ArgumentException ex)
             {
@@ -37,13 +36,13 @@ namespace CalreNex
         /// <summary>
         /// Returns true on success
         /// </summary>
-        public static bool Write(string strPath, string KeyName, string value)
+        public static bool Write(string path, string keyName, string value)
         {
             _Error = "";
             try
             {
-                using (RegistryKey sk1 = Registry.CurrentUser.CreateSubKey(strPath))
-                    sk1.SetValue(KeyName, value);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(path))
+                    key.SetValue(keyName, value);
                 return true;
             }
             catch (ArgumentException ex)
@@ -61,10 +60,10 @@ namespace CalreNex
             _Error = "";
             try
             {
-                using (RegistryKey rkey2 = Registry.CurrentUser.OpenSubKey(path, true))
-                    if (rkey2 != null)
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path, true))
+                    if (key != null)
                     {
-                        rkey2.DeleteValue(keyName);
+                        key.DeleteValue(keyName);
                     }
                 return true;
             }
