@@ -199,7 +199,7 @@ namespace CalreNex
             foreach (Task t in thisProject.Tasks)
             {
                 if (t == null) continue;
-                if (!(bool)t.Flag20 && Common.CheckGuid(t.Text20)) continue;
+                if (!t.Flag20 && Common.CheckGuid(t.Text20)) continue;
                 Task parent = t.OutlineParent;
                 bool top = parent == null || parent.OutlineLevel == 0;
                 SyncTask s = new SyncTask

@@ -167,7 +167,7 @@ namespace CalreNex
                 foreach (Task task in Application.ActiveProject.Tasks)
                 {
                     if (task == null) { continue; }
-                    if ((bool)task.Flag20) continue;  // already dirty
+                    if (task.Flag20) continue;  // already dirty
                     foreach (Assignment asg in task.Assignments)
                     {
                         if (asg == null) { continue; }
@@ -231,7 +231,7 @@ namespace CalreNex
                                 foreach (Task t in sel.Tasks)
                                 {
                                     if (t == null) { continue; }
-                                    if (!(bool)t.Flag20) t.Flag20 = true;  // set flag - causes changed!
+                                    if (!t.Flag20) t.Flag20 = true;  // set flag - causes changed!
                                 }
                             }
                         }
@@ -548,7 +548,7 @@ namespace CalreNex
             if (res.Text20 == string.Empty || !(Common.CheckGuid(res.Text20))) { Common.GarbageCollection(); return; }
 
             Task summary = prj.ProjectSummaryTask;
-            if (!(bool)task.Flag20)  // only mark dirty when we need to, causes scrolling & slow performance
+            if (!task.Flag20)  // only mark dirty when we need to, causes scrolling & slow performance
             {
                 task.Flag20 = true;
                 MarkParentsDirty(task);
@@ -1104,7 +1104,7 @@ namespace CalreNex
 
             // otherwise, resource mapping is done
             // open the progress form AND synchronize 
-            Form fp=new Progress(oCOL, Application.ActiveProject, Application, false, _DeletedItems,this);
+            Progress fp = new Progress(oCOL, Application.ActiveProject, Application, false, _DeletedItems,this);
             fp.FormClosed += new FormClosedEventHandler(fp_FormClosed);
             IsCOL4Sync = true;
             if (showmodal)
@@ -1113,7 +1113,7 @@ namespace CalreNex
                 fp.Show();
             IsCOL4Sync = false;
             Common.GarbageCollection();
-            return ((Progress)fp).RetVal;
+            return fp.RetVal;
         }
 
         private bool AlreadyExists(Project p, string colID, int ID)
